@@ -38,6 +38,7 @@ namespace GUI_FrontEnd_Ver1
             timer.Interval = TimeSpan.FromSeconds(1);
             timer.Tick += ticker_preview;
             timer.Start();
+            mediaPlayer.MediaEnded += Media_Ended;
             // check config file
             if (!Config_class.Load_configClass())
             {
@@ -148,8 +149,8 @@ namespace GUI_FrontEnd_Ver1
                 }
                 if (x == 1)
                 {
-                    // An exact match with the duration marks the end; if Position never equals it
-                    // exactly, mediaRunning stays true.
+                    // An exact match with the duration marks the end; otherwise Media_Ended clears
+                    // mediaRunning when the clip ends.
                     if (mediaPlayer.Position == mediaPlayer.NaturalDuration.TimeSpan)
                     {
                         mediaRunning = false;
