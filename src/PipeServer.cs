@@ -95,6 +95,8 @@ namespace GUI_FrontEnd_Ver1
                 pipe_On = false;
                 // Throws if Start_Server was never called, because pipe_server is then still null.
                 pipe_server.Disconnect();
+                // Start_Server makes a new stream, and the pipe takes one instance only.
+                pipe_server.Close();
                 ProManager.Log_Reporter("Disconnected from " + pipe_Name + " [Pipe]");
             }
             catch (Exception e)
