@@ -9,7 +9,6 @@ import datetime
 import os
 import shutil
 import time
-from multiprocessing.connection import Listener
 from pathlib import Path
 
 FRAME_PIPE = r'\\.\pipe\DebugCS'
@@ -17,6 +16,7 @@ REPLY_PIPE = r'\\.\pipe\DebugPY'
 # The app deletes Screenshot/ at exit, so covers are kept beside this script.
 COVERS_DIR = Path(__file__).resolve().parent / 'covers'
 PIPE_WAIT_SECONDS = 60
+ERROR_PIPE_CONNECTED = 535
 
 
 def read_exactly(stream, count):
@@ -63,14 +63,30 @@ def open_frame_pipe():
             time.sleep(0.05)
 
 
+def send_reply(line):
+    """Serves DebugPY to one reader. No first-instance flag and no instance limit, since the app may
+    still hold its end of the last run's pipe."""
+    import _winapi
+    pipe = _winapi.CreateNamedPipe(REPLY_PIPE, _winapi.PIPE_ACCESS_DUPLEX, _winapi.PIPE_WAIT,
+                                   _winapi.PIPE_UNLIMITED_INSTANCES, 4096, 4096,
+                                   _winapi.NMPWAIT_WAIT_FOREVER, _winapi.NULL)
+    try:
+        try:
+            _winapi.ConnectNamedPipe(pipe)
+        except OSError as error:  # the app may connect between the two calls
+            if error.winerror != ERROR_PIPE_CONNECTED:
+                raise
+        _winapi.WriteFile(pipe, (line + '\n').encode('utf-8'))
+        # Returns once the app has read the line, so closing loses none of it.
+        ctypes.windll.kernel32.FlushFileBuffers(ctypes.c_void_p(pipe))
+    finally:
+        _winapi.CloseHandle(pipe)
+
+
 def main():
     with open_frame_pipe() as pipe:
         frame_path = read_dotnet_string(pipe)
-    line = build_playlist_line(frame_path)
-    with Listener(REPLY_PIPE, 'AF_PIPE') as listener, listener.accept() as conn:
-        conn.send_bytes((line + '\n').encode('utf-8'))
-        # Returns once the app has read the line, so closing loses none of it.
-        ctypes.windll.kernel32.FlushFileBuffers(ctypes.c_void_p(conn.fileno()))
+    send_reply(build_playlist_line(frame_path))
 
 
 if __name__ == '__main__':
