@@ -32,6 +32,8 @@ namespace GUI_FrontEnd_Ver1
         {
             try
             {
+                // The pipe takes one instance only, so a stream left from an earlier start goes first.
+                pipe_server?.Dispose();
                 pipe_server = new NamedPipeServerStream(pipe_Name, PipeDirection.InOut);
                 // Blocks the calling thread until a client connects, so a caller on the UI thread
                 // freezes the window until then.

@@ -14,6 +14,8 @@ namespace GUI_FrontEnd_Ver1.Accessories_Classes
         private bool pipe_On;
         private string pipe_Name { get; }
         private NamedPipeClientStream pipeClient;
+        // One reader for the connection, since it buffers lines that later calls return.
+        private StreamReader backup;
         public PipeClient(string name)
         {
             pipe_Name = name;
@@ -27,6 +29,7 @@ namespace GUI_FrontEnd_Ver1.Accessories_Classes
                 pipeClient = new NamedPipeClientStream(".", pipe_Name, PipeDirection.In);
                 // Connect without a timeout blocks until a server pipe with this name exists.
                 pipeClient.Connect();
+                backup = new StreamReader(pipeClient);
                 pipe_On = true;
                 ProManager.Log_Reporter($"Connected To Server pipe {pipe_Name}");
                 return true;
@@ -55,7 +58,6 @@ namespace GUI_FrontEnd_Ver1.Accessories_Classes
             }
             try
             {
-                StreamReader backup = new StreamReader(pipeClient);
                 read = backup.ReadLine();
             }
             catch (Exception e)
