@@ -42,9 +42,8 @@ namespace GUI_FrontEnd_Ver1
             // check config file
             if (!Config_class.Load_configClass())
             {
-                // File.Create leaves its stream open, so the new empty file stays locked by this
-                // process until it exits.
-                File.Create("Config.json");
+                // The stream File.Create returns is closed so the new empty file is not left locked.
+                File.Create("Config.json").Dispose();
                 MessageBox.Show("Config File Created Reopen it please");
                 // Only stops playback and calls FinishAll; if that does not end the process,
                 // execution goes on to Starter below.
@@ -66,10 +65,11 @@ namespace GUI_FrontEnd_Ver1
         {
             // stoping previous
             curr_previewSong = New_song;
-            var WillImageNameBe = curr_previewSong.name;
+            // The clip is cached under its preview address, so songs with like names keep their own clips.
+            var WillImageNameBe = curr_previewSong.preview_url.GetHashCode().ToString("X8");
             mediaPlayer.Stop();
 
-            //adjusting song names file names
+            //keeping the file name short
             if (WillImageNameBe.Length > 11)
             {
                 WillImageNameBe = WillImageNameBe.Substring(0, 11);
@@ -87,6 +87,7 @@ namespace GUI_FrontEnd_Ver1
                     {
                         client.DownloadFile(new Uri(curr_previewSong.preview_url), "Temp/" + WillImageNameBe + ".mp3");
                     }
+                    client.Dispose();
                     mediaPlayer.Open(new Uri(@"file://" + Path.GetFullPath(@"Temp/" + WillImageNameBe + ".mp3")));
                     mediaPlayer.Play();
                     PlayButtonPreview.Visibility = Visibility.Visible;
