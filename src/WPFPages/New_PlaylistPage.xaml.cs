@@ -34,11 +34,13 @@ namespace GUI_FrontEnd_Ver1.WPFPages
         private void Cam_NewFrame(object sender, NewFrameEventArgs eventArgs)
         {
             // The event's frame is only valid during the handler, so it is cloned. Each new frame
-            // replaces the previous one.
+            // replaces the previous one, which is then disposed.
             try
             {
+                Bitmap previous = frameHolder;
                 // save the frame in a temp bitmap
                 frameHolder = (Bitmap)eventArgs.Frame.Clone();
+                previous?.Dispose();
             }
             catch (Exception exc)
             {
@@ -62,7 +64,7 @@ namespace GUI_FrontEnd_Ver1.WPFPages
             }
             catch (Exception ex)
             {
-                ProManager.Bug_Reporter("Bug in camera installition: " + ex.Data?.ToString());
+                ProManager.Bug_Reporter("Bug in camera installition: " + ex.Message);
                 MessageBox.Show("Error == no camera found == Error");
                 ProManager.Move_ToMainMenu();
                 return; //no camera found error
@@ -75,13 +77,14 @@ namespace GUI_FrontEnd_Ver1.WPFPages
             }
 
             //give 5 secounds for the frame.
-            double now_seconds = DateTime.Now.TimeOfDay.TotalSeconds;
-            // Spins until a frame arrives or five seconds pass. For example, started at 3600.0
-            // seconds of the day, it gives up after 3605.0.
+            DateTime started = DateTime.Now;
+            // Spins until a frame arrives or five seconds pass. For example, started at 23:59:58,
+            // it gives up after 00:00:03.
             while (frameHolder == null)
             {
-                if (DateTime.Now.TimeOfDay.TotalSeconds > now_seconds + 5)
+                if (DateTime.Now > started.AddSeconds(5))
                 {
+                    Stop_Camera();
                     MessageBox.Show("Failed -> No camera Found <- Failed", "Failure!");
                     ProManager.Bug_Reporter("No Frame gotten from camera");
                     ProManager.Move_ToMainMenu();
@@ -222,7 +225,7 @@ namespace GUI_FrontEnd_Ver1.WPFPages
                 Environment.CurrentDirectory = Directory.GetCurrentDirectory();
                 // The interpreter and script paths are relative to the current directory. The
                 // script is started before the pipe exchange so it can connect to DebugCS.
-                Process.Start("venv\\Scripts\\python.exe", "operatorrr.py");
+                Process.Start("venv\\Scripts\\python.exe", "operatorrr.py")?.Dispose();
                 str = send_frame_To_py();
             }
             catch (Exception exc)

@@ -36,6 +36,7 @@ namespace GUI_FrontEnd_Ver1.WPFPages
                 MemoryStream ms = new MemoryStream();
                 BitmapImage bi = new BitmapImage();
                 frame.Save(ms, ImageFormat.Bmp);
+                frame.Dispose();
                 ms.Seek(0, SeekOrigin.Begin);
                 bi.BeginInit();
                 bi.StreamSource = ms;
@@ -116,7 +117,7 @@ namespace GUI_FrontEnd_Ver1.WPFPages
                 }
 
                 // save the sreenshot
-                PngBitmapEncoder encoder = new PngBitmapEncoder();
+                JpegBitmapEncoder encoder = new JpegBitmapEncoder();
                 // The camera is paused while encoding, and restarted afterward only if it had been
                 // running.
                 encoder.Frames.Add(BitmapFrame.Create((BitmapSource)frameHolder.Source));
