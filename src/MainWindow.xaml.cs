@@ -65,15 +65,16 @@ namespace GUI_FrontEnd_Ver1
         {
             // stoping previous
             curr_previewSong = New_song;
-            // The clip is cached under its preview address, so songs with like names keep their own clips.
-            var WillImageNameBe = curr_previewSong.preview_url.GetHashCode().ToString("X8");
+            var WillImageNameBe = curr_previewSong.name;
             mediaPlayer.Stop();
 
-            //keeping the file name short
+            //adjusting song names file names
             if (WillImageNameBe.Length > 11)
             {
                 WillImageNameBe = WillImageNameBe.Substring(0, 11);
             }
+            // Names can share their start, so the preview address tells the cached clips apart.
+            WillImageNameBe += curr_previewSong.preview_url.GetHashCode().ToString("X8");
 
             //music part
             if (curr_previewSong.preview_url != "None")
