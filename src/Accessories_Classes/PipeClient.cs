@@ -15,7 +15,7 @@ namespace GUI_FrontEnd_Ver1.Accessories_Classes
         private string pipe_Name { get; }
         private NamedPipeClientStream pipeClient;
         // One reader for the connection, since it buffers lines that later calls return.
-        private StreamReader backup;
+        private StreamReader reader;
         public PipeClient(string name)
         {
             pipe_Name = name;
@@ -29,7 +29,7 @@ namespace GUI_FrontEnd_Ver1.Accessories_Classes
                 pipeClient = new NamedPipeClientStream(".", pipe_Name, PipeDirection.In);
                 // Connect without a timeout blocks until a server pipe with this name exists.
                 pipeClient.Connect();
-                backup = new StreamReader(pipeClient);
+                reader = new StreamReader(pipeClient);
                 pipe_On = true;
                 ProManager.Log_Reporter($"Connected To Server pipe {pipe_Name}");
                 return true;
@@ -58,7 +58,7 @@ namespace GUI_FrontEnd_Ver1.Accessories_Classes
             }
             try
             {
-                read = backup.ReadLine();
+                read = reader.ReadLine();
             }
             catch (Exception e)
             {
