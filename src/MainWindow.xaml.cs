@@ -65,16 +65,16 @@ namespace GUI_FrontEnd_Ver1
         {
             // stoping previous
             curr_previewSong = New_song;
-            var WillImageNameBe = curr_previewSong.name;
+            var clipFileName = curr_previewSong.name;
             mediaPlayer.Stop();
 
             //adjusting song names file names
-            if (WillImageNameBe.Length > 11)
+            if (clipFileName.Length > 11)
             {
-                WillImageNameBe = WillImageNameBe.Substring(0, 11);
+                clipFileName = clipFileName.Substring(0, 11);
             }
             // Names can share their start, so the preview address tells the cached clips apart.
-            WillImageNameBe += curr_previewSong.preview_url.GetHashCode().ToString("X8");
+            clipFileName += curr_previewSong.preview_url.GetHashCode().ToString("X8");
 
             //music part
             if (curr_previewSong.preview_url != "None")
@@ -84,12 +84,12 @@ namespace GUI_FrontEnd_Ver1
                     WebClient client = new WebClient();
                     // A clip already in Temp is reused without downloading; the download is
                     // synchronous and blocks the UI thread.
-                    if (!File.Exists("Temp/" + WillImageNameBe + ".mp3"))
+                    if (!File.Exists("Temp/" + clipFileName + ".mp3"))
                     {
-                        client.DownloadFile(new Uri(curr_previewSong.preview_url), "Temp/" + WillImageNameBe + ".mp3");
+                        client.DownloadFile(new Uri(curr_previewSong.preview_url), "Temp/" + clipFileName + ".mp3");
                     }
                     client.Dispose();
-                    mediaPlayer.Open(new Uri(@"file://" + Path.GetFullPath(@"Temp/" + WillImageNameBe + ".mp3")));
+                    mediaPlayer.Open(new Uri(@"file://" + Path.GetFullPath(@"Temp/" + clipFileName + ".mp3")));
                     mediaPlayer.Play();
                     PlayButtonPreview.Visibility = Visibility.Visible;
                     No_preview.Visibility = Visibility.Hidden;
@@ -135,21 +135,21 @@ namespace GUI_FrontEnd_Ver1
         {
             if (mediaRunning)
             {
-                var x = 0;
+                var updated = false;
                 try
                 {
                     // NaturalDuration throws until the media has opened, so the first ticks after
-                    // opening fall into the catch; x stays 0 and the icon is left alone.
+                    // opening fall into the catch; updated stays false and the icon is left alone.
                     preview_slider.Maximum = mediaPlayer.NaturalDuration.TimeSpan.TotalSeconds;
                     preview_slider.Value = mediaPlayer.Position.TotalSeconds;
                     Preview_Time.Text = string.Format("{0} / {1}", mediaPlayer.Position.ToString(@"mm\:ss"), mediaPlayer.NaturalDuration.TimeSpan.ToString(@"mm\:ss"));
-                    x = 1;
+                    updated = true;
                 }
                 catch (Exception e1)
                 {
                     ProManager.Bug_Reporter("Bug while at ticker_Preview == " + e1.ToString());
                 }
-                if (x == 1)
+                if (updated)
                 {
                     // An exact match with the duration marks the end; otherwise Media_Ended clears
                     // mediaRunning when the clip ends.
@@ -182,7 +182,7 @@ namespace GUI_FrontEnd_Ver1
         {
             mediaPlayer.Position = TimeSpan.Zero;
             mediaRunning = false;
-            PlayButtonPreview.Text = "▶";
+            PlayButtonPreview.Text = PlayingIcon;
         }
 
         private void PlayPausePreview(object sender, MouseButtonEventArgs e)
@@ -194,14 +194,14 @@ namespace GUI_FrontEnd_Ver1
                 {
                     mediaPlayer.Play();
                     mediaRunning = true;
-                    PlayButtonPreview.Text = "⬛";
+                    PlayButtonPreview.Text = PauseIcon;
                 }
                 else
                 {
                     // Stop, not Pause, so playing again starts from the beginning.
                     mediaPlayer.Stop();
                     mediaRunning = false;
-                    PlayButtonPreview.Text = "▶";
+                    PlayButtonPreview.Text = PlayingIcon;
                 }
             }
         }
