@@ -71,7 +71,7 @@ namespace GUI_FrontEnd_Ver1
                         bwWrite.Write(text);
                         // The buffer is copied twice here, once for the data and once for the
                         // length.
-                        pipe_server.Write(msWrite.ToArray(), 0, (msWrite.ToArray()).Length);
+                        pipe_server.Write(msWrite.ToArray(), 0, msWrite.ToArray().Length);
                         // Disconnect discards what the client has not read yet, so wait until it has.
                         pipe_server.WaitForPipeDrain();
                     }

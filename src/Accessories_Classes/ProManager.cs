@@ -99,7 +99,7 @@ namespace GUI_FrontEnd_Ver1.Accessories_Classes
             Log_Reporter("\n=============== New Run ===============\n=======================================");
             Bug_Reporter("\n=============== New Run ===============\n=======================================");
 
-            History_file_Name = ("History_ply.dat");
+            History_file_Name = "History_ply.dat";
             Log_Reporter("Starter Function Activeted!");
             
             Directory.CreateDirectory("Temp");
